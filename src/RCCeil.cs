@@ -44,19 +44,19 @@ public class RCCeil : MonoBehaviour
         // gives 0.2 units.
         RCDist = verMove.velY * Time.fixedDeltaTime;
 
-        // There are three parallel downward rays, at distBetweenRays left of, at, and right of
+        // There are three parallel upward rays, at distBetweenRays left of, at, and right of
         // RCOrigin.
         Vector3 rayCastLeftPosition = new Vector3(RCOrigin.position.x - distBetweenRays, RCOrigin.position.y, RCOrigin.position.z);
-        RaycastHit2D raycastHit2DLeft = Physics2D.Raycast(rayCastLeftPosition, Vector2.down, RCDist);
-        Debug.DrawRay(rayCastLeftPosition, Vector2.down * RCDist);
+        RaycastHit2D raycastHit2DLeft = Physics2D.Raycast(rayCastLeftPosition, Vector2.up, RCDist);
+        Debug.DrawRay(rayCastLeftPosition, Vector2.up * RCDist);
 
         Vector3 rayCastCenterPosition = new Vector3(RCOrigin.position.x, RCOrigin.position.y, RCOrigin.position.z);
-        RaycastHit2D raycastHit2DCenter = Physics2D.Raycast(rayCastCenterPosition, Vector2.down, RCDist);
-        Debug.DrawRay(rayCastCenterPosition, Vector2.down * RCDist);
+        RaycastHit2D raycastHit2DCenter = Physics2D.Raycast(rayCastCenterPosition, Vector2.up, RCDist);
+        Debug.DrawRay(rayCastCenterPosition, Vector2.up * RCDist);
 
         Vector3 rayCastRightPosition = new Vector3(RCOrigin.position.x + distBetweenRays, RCOrigin.position.y, RCOrigin.position.z);
-        RaycastHit2D raycastHit2DRight = Physics2D.Raycast(rayCastRightPosition, Vector2.down, RCDist);
-        Debug.DrawRay(rayCastRightPosition, Vector2.down * RCDist);
+        RaycastHit2D raycastHit2DRight = Physics2D.Raycast(rayCastRightPosition, Vector2.up, RCDist);
+        Debug.DrawRay(rayCastRightPosition, Vector2.up * RCDist);
 
 
         // A hit on any one of the three rays counts.
