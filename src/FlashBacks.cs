@@ -109,8 +109,7 @@ public class FlashBacks : MonoBehaviour
 
     public void Finish()
     {
-        // hideFlashBack below increments this, so nextFlashback is 1 after every Finish.
-        nextFlashback = 0;
+        crono = 0;
         flashbackActive = false;
         white.SetActive(false);
         conversationsActive = false;
