@@ -25,11 +25,9 @@ public class Die : MonoBehaviour
         hasDiedThisFrame = true;
     }
 
-    /// <summary>
-    /// Player control is not restored here.
-    /// </summary>
     public void EndDie()
     {
+        GetComponent<OutOfControl>().isOutOfControl = false;
         hasDiedThisFrame = false;
     }
 }
