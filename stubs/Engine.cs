@@ -89,15 +89,14 @@ namespace UnityEngine
             overlaps = now;
         }
 
-        static void Tell((BoxCollider2D a, BoxCollider2D b) pair, string methodName)
+        static void Tell((BoxCollider2D, BoxCollider2D) pair, string methodName)
         {
-            foreach (MonoBehaviour behaviour in Live().Where(b => b.started && b.gameObject == pair.a.gameObject))
+            foreach ((BoxCollider2D to, BoxCollider2D other) in new[] { pair, (pair.Item2, pair.Item1) })
             {
-                Send(behaviour, methodName, pair.b);
-            }
-            foreach (MonoBehaviour behaviour in Live().Where(b => b.started && b.gameObject == pair.b.gameObject))
-            {
-                Send(behaviour, methodName, pair.a);
+                foreach (MonoBehaviour behaviour in Live().Where(b => b.started && b.gameObject == to.gameObject))
+                {
+                    Send(behaviour, methodName, other);
+                }
             }
         }
 
