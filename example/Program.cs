@@ -73,7 +73,8 @@ public static class Program
     public static string Screen()
     {
         GameObject player = Named("Player");
-        Animator anim = Named("Pelvis").GetComponent<Animator>();
+        GameObject pelvis = Named("Pelvis");
+        Animator anim = pelvis.GetComponent<Animator>();
         string flags = string.Join("+", new[] { "Walk", "Idle", "Jump", "Die" }.Where(anim.GetBool));
         GameObject panel = Named("QuestPanel");
         GameObject white = Named("White");
@@ -82,7 +83,7 @@ public static class Program
         return string.Format(CultureInfo.InvariantCulture,
             "t={0:0.00} pos={1} anim={2} facing={3} control={4} stairs={5} life={6:0.0} safe={7} quest=\"{8}\" panel={9} talk={10} flashback={11} white={12} music={13} camera={14} dialog=\"{15}\"",
             Time.time, Point(player.transform.position), flags == "" ? "-" : flags,
-            Named("Pelvis").transform.localScale.x < 0 ? "left" : "right",
+            pelvis.transform.localScale.x < 0 ? "left" : "right",
             player.GetComponent<OutOfControl>().isOutOfControl ? "off" : "on",
             player.GetComponent<StairsMovement>().onStairs ? "yes" : "no", life.life, life.safe ? "yes" : "no",
             Named("QuestText").GetComponent<Text>().text, panel.activeSelf ? panel.GetComponent<Animator>().lastPlayed : "-",
