@@ -114,7 +114,7 @@ public static class Scene
         return made;
     }
 
-    static GameObject Box(string name, float x0, float x1, float y0, float y1, bool trigger, string tag = "Untagged")
+    public static GameObject Box(string name, float x0, float x1, float y0, float y1, bool trigger, string tag = "Untagged")
     {
         GameObject made = Make(name, (x0 + x1) / 2, (y0 + y1) / 2, null);
         made.tag = tag;

@@ -64,8 +64,12 @@ public class RCFloor : MonoBehaviour
 
         if (isOver)
         {
-            // Takes the farthest hit. A missed ray reports 0, so hits at 0.05 and 0.12 give 0.12.
-            distToFloor = Mathf.Max(Mathf.Max(raycastHit2DLeft.distance, raycastHit2DCenter.distance), raycastHit2DRight.distance);
+            // Takes the nearest hit. A missed ray counts as infinitely far, so hits at 0.05 and
+            // 0.12 give 0.05.
+            distToFloor = Mathf.Min(Mathf.Min(
+                raycastHit2DLeft.collider ? raycastHit2DLeft.distance : Mathf.Infinity,
+                raycastHit2DCenter.collider ? raycastHit2DCenter.distance : Mathf.Infinity),
+                raycastHit2DRight.collider ? raycastHit2DRight.distance : Mathf.Infinity);
             // Later checks overwrite earlier ones, so the right ray wins, then the centre, then
             // the left.
             if (raycastHit2DLeft.collider)

@@ -94,8 +94,12 @@ public class RCHor : MonoBehaviour
 
         if (isOver)
         {
-            // Takes the farthest hit. A missed ray reports 0, so it never beats a real hit.
-            distToWall = Mathf.Max( Mathf.Max(raycastHit2DUp.distance, raycastHit2DCenter.distance), raycastHit2DDown.distance);
+            // Takes the nearest hit. A missed ray counts as infinitely far, so hits at 0.05 and
+            // 0.12 give 0.05.
+            distToWall = Mathf.Min(Mathf.Min(
+                raycastHit2DUp.collider ? raycastHit2DUp.distance : Mathf.Infinity,
+                raycastHit2DCenter.collider ? raycastHit2DCenter.distance : Mathf.Infinity),
+                raycastHit2DDown.collider ? raycastHit2DDown.distance : Mathf.Infinity);
 
             // Later checks overwrite earlier ones, so the "Down" ray wins, then the centre, then
             // "Up".

@@ -58,6 +58,11 @@ public class StairsMovement : MonoBehaviour
             return;
         }
 
+        if (onStairs)
+        {
+            return;
+        }
+
         actualStair = collision.gameObject;
 
         if (!onStairs)

@@ -80,6 +80,11 @@ public class VerticalMovement : MonoBehaviour
 
     private void Update()
     {
+        if (GetComponent<OutOfControl>().isOutOfControl)
+        {
+            return;
+        }
+
         cronoJump += Time.deltaTime;
         cronoGrounded += Time.deltaTime;
 

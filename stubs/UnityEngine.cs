@@ -248,14 +248,16 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Infinity = float.PositiveInfinity;
+
         public static float Abs(float f)
         {
             return Math.Abs(f);
         }
 
-        public static float Max(float a, float b)
+        public static float Min(float a, float b)
         {
-            return Math.Max(a, b);
+            return Math.Min(a, b);
         }
 
         public static float Sign(float f)

@@ -62,6 +62,14 @@ public class JobsTests
     }
 
     [Fact]
+    public void WalkStopsAtTheNearestOfTheWallsItsRaysHit()
+    {
+        Scene.Box("Skirting", -5, -4.97f, 0, 0.2f, false);
+        Play(Intro + "; hold Horizontal -1; wait 70");
+        Assert.Equal(-4.72f, Position.x, 3);
+    }
+
+    [Fact]
     public void JumpLandsAndIsLowerWhenReleasedEarlyAndNotRepeatedInTheAir()
     {
         Play(Intro + "; press Jump");
@@ -74,6 +82,16 @@ public class JobsTests
         Engine.Step();
         Engine.Step();
         Assert.True(Position.y < pressedAt);
+    }
+
+    [Fact]
+    public void JumpLandsOnTheNearestOfTheFloorsItsRaysHit()
+    {
+        Scene.Box("LowMat", -0.3f, -0.1f, -0.5f, 0.05f, false);
+        Scene.Box("HighMat", 0.1f, 0.3f, -0.5f, 0.1f, false);
+        Play(Intro + "; press Jump");
+        Peak(40);
+        Assert.Equal(0.6f, Position.y, 3);
     }
 
     [Fact]
@@ -103,6 +121,14 @@ public class JobsTests
     }
 
     [Fact]
+    public void JumpStopsAtTheNearestOfTheCeilingsItsRaysHit()
+    {
+        Scene.Box("Beam", 36, 38, 1.79f, 1.8f, false);
+        Play(Intro + "; hold Horizontal 1; wait 380; hold Horizontal 0; wait 5; press Jump");
+        Assert.Equal(1.29f, Peak(40), 3);
+    }
+
+    [Fact]
     public void StairsAreBoardedWithUpClimbedAndDescendedWithDown()
     {
         StairsMovement stairs = player.GetComponent<StairsMovement>();
@@ -121,6 +147,14 @@ public class JobsTests
         Assert.False(stairs.onStairs);
         Assert.Equal(0.5f, Position.y, 3);
         Assert.True(Position.x < 20f);
+    }
+
+    [Fact]
+    public void EnteringASecondStairWhileOnAStairKeepsClimbing()
+    {
+        Scene.Box("SecondStair", 20, 24.5f, 0, 5, true, "Stairs");
+        Play(Intro + "; hold Horizontal 1; wait 190; hold Vertical 1; wait 10; hold Vertical 0; wait 20");
+        Assert.True(Position.y > 1);
     }
 
     [Fact]
@@ -181,6 +215,7 @@ public class JobsTests
         Play("press Jump; wait 1; release Jump; wait 1");
         Assert.Null(Talk());
         Assert.False(player.GetComponent<OutOfControl>().isOutOfControl);
+        Assert.Equal(0.5f, Peak(30), 3);
     }
 
     [Fact]
