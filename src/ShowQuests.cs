@@ -62,9 +62,8 @@ public class ShowQuests : MonoBehaviour
                     // list entry, four times here.
                     foreach (var item in questsList)
                     {
-                        // Find yields null when no quest has NextQuestName. The resulting
-                        // exception in this loop is caught and only printed.
-                        questToDo = questsList.Find(x => x.questName == collision.gameObject.GetComponent<ScriptNombreQuest>().NextQuestName);
+                        // When no quest has NextQuestName, the current quest stays.
+                        questToDo = questsList.Find(x => x.questName == collision.gameObject.GetComponent<ScriptNombreQuest>().NextQuestName) ?? questToDo;
                         if (!questToDo.completed)
                         {
 
@@ -90,9 +89,10 @@ public class ShowQuests : MonoBehaviour
                 {
                     print(e.StackTrace);
                 }
-                // At this point questToDo already holds the quest named by NextQuestName.
+                // questToDo already holds the next quest, so the finished one is looked up by the
+                // zone's ActualQuestName.
                 isCompleted = true;
-                questToDo.completed = true;
+                questsList.Find(x => x.questName == collision.gameObject.GetComponent<ScriptNombreQuest>().ActualQuestName).completed = true;
                 try
                 {
                     
