@@ -3,11 +3,11 @@ using UnityEngine;
 public class XFlipper : MonoBehaviour
 {
     public Transform pelvis;
-    Vector3 sca;
+    Vector3 startScale;
     void Start()
     {
         // Keeps the starting scale so a flip only negates x and never compounds.
-        sca = new Vector3(pelvis.localScale.x, pelvis.localScale.y, pelvis.localScale.z);
+        startScale = pelvis.localScale;
     }
 
     // Update is called once per frame
@@ -15,12 +15,12 @@ public class XFlipper : MonoBehaviour
     {
         if (Input.GetAxisRaw("Horizontal") > 0)
         {
-            pelvis.localScale = new Vector3(sca.x, sca.y, sca.z);
+            pelvis.localScale = startScale;
         }
         // With no horizontal input the last facing is kept.
         if (Input.GetAxisRaw("Horizontal") < 0)
         {
-            pelvis.localScale = new Vector3(sca.x * -1, sca.y, sca.z);
+            pelvis.localScale = new Vector3(startScale.x * -1, startScale.y, startScale.z);
         }
     }
 }

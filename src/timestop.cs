@@ -45,10 +45,8 @@ public class timestop : MonoBehaviour
     {
         life -= Time.deltaTime;
 
-        float aux = ((float)(life)) / (fullLife);
-
         // With fullLife 30 and life 15, the bar sits at x scale 0.5.
-        bar.localScale = new Vector3(aux, 1, 1);
+        bar.localScale = new Vector3(life / fullLife, 1, 1);
 
         if (life <= 0)
         {
@@ -66,8 +64,7 @@ public class timestop : MonoBehaviour
         }
         else
         {
-            float aux = ((float)(life)) / (fullLife);
-            bar.localScale = new Vector3(aux, 1, 1);
+            bar.localScale = new Vector3(life / fullLife, 1, 1);
         }
     }
 
