@@ -50,7 +50,7 @@ public class RCCeil : MonoBehaviour
         RaycastHit2D raycastHit2DLeft = Physics2D.Raycast(rayCastLeftPosition, Vector2.up, RCDist);
         Debug.DrawRay(rayCastLeftPosition, Vector2.up * RCDist);
 
-        Vector3 rayCastCenterPosition = new Vector3(RCOrigin.position.x, RCOrigin.position.y, RCOrigin.position.z);
+        Vector3 rayCastCenterPosition = RCOrigin.position;
         RaycastHit2D raycastHit2DCenter = Physics2D.Raycast(rayCastCenterPosition, Vector2.up, RCDist);
         Debug.DrawRay(rayCastCenterPosition, Vector2.up * RCDist);
 

@@ -70,42 +70,42 @@ public class RCHor : MonoBehaviour
         RCOrigin.localPosition = new Vector3(Mathf.Sign(dirx) * offset, RCOrigin.localPosition.y, RCOrigin.localPosition.z);
         // There are three rays at y - distBetweenRays, y, and y + distBetweenRays, all cast in the
         // movement direction.
-        Vector3 rayCastUpPosition = new Vector3(RCOrigin.position.x , RCOrigin.position.y - distBetweenRays, RCOrigin.position.z);
-        RaycastHit2D raycastHit2DUp = Physics2D.Raycast(rayCastUpPosition, Vector2.right * dirx, RCDist);
-        Debug.DrawRay(rayCastUpPosition, Vector2.right * Mathf.Sign(dirx) * RCDist);
-
-        
-
-        Vector3 rayCastCenterPosition = new Vector3(RCOrigin.position.x , RCOrigin.position.y , RCOrigin.position.z);
-        RaycastHit2D raycastHit2DCenter = Physics2D.Raycast(rayCastCenterPosition, Vector2.right * dirx, RCDist);
-        Debug.DrawRay(rayCastCenterPosition, Vector2.right * Mathf.Sign(dirx) * RCDist);
-
-        Vector3 rayCastDownPosition = new Vector3(RCOrigin.position.x , RCOrigin.position.y + distBetweenRays, RCOrigin.position.z);
+        Vector3 rayCastDownPosition = new Vector3(RCOrigin.position.x , RCOrigin.position.y - distBetweenRays, RCOrigin.position.z);
         RaycastHit2D raycastHit2DDown = Physics2D.Raycast(rayCastDownPosition, Vector2.right * dirx, RCDist);
         Debug.DrawRay(rayCastDownPosition, Vector2.right * Mathf.Sign(dirx) * RCDist);
 
+        
+
+        Vector3 rayCastCenterPosition = RCOrigin.position;
+        RaycastHit2D raycastHit2DCenter = Physics2D.Raycast(rayCastCenterPosition, Vector2.right * dirx, RCDist);
+        Debug.DrawRay(rayCastCenterPosition, Vector2.right * Mathf.Sign(dirx) * RCDist);
+
+        Vector3 rayCastUpPosition = new Vector3(RCOrigin.position.x , RCOrigin.position.y + distBetweenRays, RCOrigin.position.z);
+        RaycastHit2D raycastHit2DUp = Physics2D.Raycast(rayCastUpPosition, Vector2.right * dirx, RCDist);
+        Debug.DrawRay(rayCastUpPosition, Vector2.right * Mathf.Sign(dirx) * RCDist);
+
         // Each ray's own hit is kept, or null when that ray misses.
-        col1 = raycastHit2DUp.collider;
+        col1 = raycastHit2DDown.collider;
         col2 = raycastHit2DCenter.collider;
-        col3 = raycastHit2DDown.collider;
+        col3 = raycastHit2DUp.collider;
 
 
-        isOver = raycastHit2DUp.collider != null || raycastHit2DCenter.collider != null || raycastHit2DDown.collider != null;
+        isOver = raycastHit2DDown.collider != null || raycastHit2DCenter.collider != null || raycastHit2DUp.collider != null;
 
         if (isOver)
         {
             // Takes the nearest hit. A missed ray counts as infinitely far, so hits at 0.05 and
             // 0.12 give 0.05.
             distToWall = Mathf.Min(Mathf.Min(
-                raycastHit2DUp.collider ? raycastHit2DUp.distance : Mathf.Infinity,
+                raycastHit2DDown.collider ? raycastHit2DDown.distance : Mathf.Infinity,
                 raycastHit2DCenter.collider ? raycastHit2DCenter.distance : Mathf.Infinity),
-                raycastHit2DDown.collider ? raycastHit2DDown.distance : Mathf.Infinity);
+                raycastHit2DUp.collider ? raycastHit2DUp.distance : Mathf.Infinity);
 
-            // Later checks overwrite earlier ones, so the "Down" ray wins, then the centre, then
-            // "Up".
-            if (raycastHit2DUp.collider)
+            // Later checks overwrite earlier ones, so the upper ray wins, then the centre, then
+            // the lower.
+            if (raycastHit2DDown.collider)
             {
-                actualWallCollider = raycastHit2DUp.collider;
+                actualWallCollider = raycastHit2DDown.collider;
             }
 
             if (raycastHit2DCenter.collider)
@@ -113,9 +113,9 @@ public class RCHor : MonoBehaviour
                 actualWallCollider = raycastHit2DCenter.collider;
             }
 
-            if (raycastHit2DDown.collider)
+            if (raycastHit2DUp.collider)
             {
-                actualWallCollider = raycastHit2DDown.collider;
+                actualWallCollider = raycastHit2DUp.collider;
             }
         }
         else
