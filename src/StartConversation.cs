@@ -100,7 +100,7 @@ public class StartConversation : MonoBehaviour
             return;
         }
 
-        myDialogs.gameObject.GetComponent<Text>().text = myConversation[index];
+        myDialogs.GetComponent<Text>().text = myConversation[index];
     }
 
 }
