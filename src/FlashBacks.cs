@@ -71,9 +71,9 @@ public class FlashBacks : MonoBehaviour
             {
                 // The fade goes up and back down over timeTransition. With 3 s, crono 0 or 3 gives
                 // alpha 0, 0.75 gives 0.5 and 1.5 gives 1.
-                float x = 1 - Mathf.Abs((crono - timeTransition / 2) / (timeTransition / 2));
+                float alpha = 1 - Mathf.Abs((crono - timeTransition / 2) / (timeTransition / 2));
 
-                white.GetComponent<Image>().color = new Color(1.0f, 1.0f, 1.0f, x);
+                white.GetComponent<Image>().color = new Color(1.0f, 1.0f, 1.0f, alpha);
             }
             else
             {

@@ -6,7 +6,7 @@ using UnityEngine;
 public class Quests 
 {
     public string questName;
-    public string brewDescription;
+    public string briefDescription;
     public bool completed;
 
     public bool unlocked;
@@ -15,7 +15,7 @@ public class Quests
     public Quests(string Name, string Description, bool compl)
     {
         questName = Name;
-        brewDescription = Description;
+        briefDescription = Description;
         completed = compl;
     }
 

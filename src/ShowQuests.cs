@@ -35,7 +35,7 @@ public class ShowQuests : MonoBehaviour
 
             if (!questToDo.completed)
             {
-                questText.text = questToDo.brewDescription;
+                questText.text = questToDo.briefDescription;
             }
         }
         catch (System.Exception e)
@@ -68,7 +68,7 @@ public class ShowQuests : MonoBehaviour
                         {
 
 
-                            questText.text = questToDo.brewDescription;
+                            questText.text = questToDo.briefDescription;
                             // When the zone starts a conversation, the quest panel is not shown
                             // here.
                             if (collision.gameObject.GetComponent<StartConversation>() != null)
